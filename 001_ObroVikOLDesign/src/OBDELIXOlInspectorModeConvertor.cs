@@ -1,0 +1,79 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
+using System.Globalization;
+using System.Resources;
+using Microsoft.Win32;
+using System.Windows.Forms;
+using ObroVik.Extensions.Design;
+
+namespace ObroVik.OL.Design
+{
+    /// <summary>
+    /// Shows the inspector mode flags Read and Compose as text and parses that text back.
+    /// </summary>
+    public class OBDELIXOlInspectorModeConvertor : TypeConverter
+    {
+        public override bool CanConvertTo(ITypeDescriptorContext context, Type sourceType)
+        {
+            return true;
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == typeof(string))
+            {
+                // Reads the value through the property descriptor and unboxes it as int; the value
+                // argument is ignored.
+                long v = (int)context.PropertyDescriptor.GetValue(context.Instance);
+                string res = 
+                    ((v & (long)OBDELIXOlInspectorMode.Read) == (long)OBDELIXOlInspectorMode.Read ? "Read;" : "") +
+                    ((v & (long)OBDELIXOlInspectorMode.Compose) == (long)OBDELIXOlInspectorMode.Compose ? "Compose;" : "");
+                    
+                // With both flags set the text is "Read;Compose". With neither set it is
+                // "Unknown", which parses back to the empty value.
+                if (res.Length > 0)
+                {
+                    if (res[res.Length - 1] == ';')
+                        res = res.Remove(res.Length - 1, 1);
+                }
+                else
+                    res = "Unknown";
+                return res;
+            }
+            else
+                return base.ConvertTo(context, culture, value, destinationType);
+        }
+
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return true;
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            if (value is string)
+            {
+                OBDELIXOlInspectorMode inspectorMode = new OBDELIXOlInspectorMode();
+                
+                string SValue = (string)value;
+                string[] SubStringArray = SValue.Split(';');
+                if (SubStringArray.Length > 0)
+                {
+                    for (int i = 0; i < SubStringArray.Length; i++)
+                    {
+                        // Each trimmed piece is compared with an upper-case literal; pieces
+                        // matching neither mode are skipped.
+                        if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(),"READ"))
+                            inspectorMode = inspectorMode | OBDELIXOlInspectorMode.Read;
+                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "COMPOSE"))
+                            inspectorMode = inspectorMode | OBDELIXOlInspectorMode.Compose;
+                    }
+                }
+                return inspectorMode;
+            }
+            else
+                return base.ConvertFrom(context, culture, value);
+        }
+    }
+}

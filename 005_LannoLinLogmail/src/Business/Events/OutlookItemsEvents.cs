@@ -1,0 +1,31 @@
+namespace LannoLin.Logmail.Business.Events
+{
+    using ObroVik.MSO;
+
+    public class OutlookItemsEvents : OBDELIXOutlookItemsEvents
+    {
+        private Logmail.Addin.AddinModule implementedMod;
+
+        public OutlookItemsEvents(OBDELIXAddinModule module, Logmail.Addin.AddinModule implementedMod) : base(module)
+        {
+            this.implementedMod = implementedMod;
+        }
+
+        /// <summary>
+        /// Every item added to the watched folder is handed to the module; changes and removals are
+        /// ignored.
+        /// </summary>
+        public override void ProcessItemAdd(object item)
+        {
+            implementedMod.sentFolderAdd(item);
+        }
+
+        public override void ProcessItemChange(object item)
+        {
+        }
+
+        public override void ProcessItemRemove()
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Runtime.InteropServices;
+
+namespace LannoLin.Logmail.Business.Utils
+{
+    /// <summary>
+    /// Static class providing some supplemental methods for working with COM objects. 
+    /// </summary>
+    public static class MarshalUtils
+    {
+        /// <summary>
+        /// NULL-safe release of a COM object.
+        /// </summary>
+        public static int MaybeReleaseComObject(object o)
+        {
+            // Returns -1 for null. ReleaseComObject never returns a negative count, so -1 means
+            // nothing was released.
+            return (o != null) ? Marshal.ReleaseComObject(o) : -1;
+        }
+    }
+}

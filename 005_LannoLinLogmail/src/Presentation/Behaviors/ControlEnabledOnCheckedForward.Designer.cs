@@ -1,0 +1,40 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+using LannoLin.Logmail;
+
+namespace LannoLin.Logmail.Presentation.Behaviors
+{
+	partial class ControlEnabledOnCheckedForward
+	{
+		#region Component Designer generated code
+		
+		/// <summary> 
+		/// Required designer variable.
+		/// </summary>
+		private IContainer components = null;
+
+		/// <summary> 
+		/// Clean up any resources being used.
+		/// </summary>
+		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+		override protected void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		/// <summary> 
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+		}
+
+		#endregion
+	}
+}
