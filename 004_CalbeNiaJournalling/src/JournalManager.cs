@@ -100,8 +100,11 @@ namespace CalbeNia.Journalling
 
         public IEnumerable<JournalRecord> ReadRecords(IJournalSource source)
         {
-            // Always an empty sequence; the source argument is ignored.
-            yield break;
+            foreach (JournalRecord record in this.provider.ReadRecords() ?? new List<JournalRecord>())
+            {
+                if (record.Source == source)
+                    yield return record;
+            }
         }
 
         /// <summary>

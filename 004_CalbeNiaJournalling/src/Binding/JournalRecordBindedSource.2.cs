@@ -37,6 +37,11 @@ namespace CalbeNia.Journalling.Binding
             return Serialize((IJournalRecordBindable)model);
         }
 
+        public override object Deserialize(JournalRecord record)
+        {
+            return DeserializeModel(record);
+        }
+
         /// <summary>
         /// Deserializes the specified record into a static model.
         /// </summary>

@@ -35,6 +35,14 @@ namespace CalbeNia.Journalling.Binding
         }
 
         /// <summary>
+        /// Gives a reader over the record, from which DeserializeModel fills each bound model.
+        /// </summary>
+        public override object Deserialize(JournalRecord record)
+        {
+            return new JournalRecordReader(record);
+        }
+
+        /// <summary>
         /// Retrieves all model properties from the specified
         /// model type with the <see cref="JournalRecordBindedAttribute"/> attribute
         /// and binds it to self.

@@ -334,9 +334,9 @@ namespace CalbeNia.Journalling.Providers.SQLite
             int counter = 0;
             foreach (JournalQueryExpressionParameter parameter in query.Expression.GetExpressionTreeParameters())
             {
-                // Parameter names are just "0", "1", ...; the SQL uses positional ? markers, so
-                // the order of addition is what binds them.
-                command.Parameters.Add(counter.ToString(), SQLiteQueryBuilder.TranslateColumnType(parameter.ValueType));
+                // Parameter names are "p0", "p1", ...; the SQL uses positional ? markers, so the
+                // order of addition is what binds them (names of digits alone are not bound).
+                command.Parameters.Add("p" + counter.ToString(), SQLiteQueryBuilder.TranslateColumnType(parameter.ValueType));
                 counter++;
             }
 
@@ -449,6 +449,7 @@ namespace CalbeNia.Journalling.Providers.SQLite
                 // The id parameter is added after the SET markers, so recordId is written after
                 // all status values, at the index following them.
                 this.updateRecordCommand.CommandText = "UPDATE journal_records " + SQLiteQueryBuilder.GetUpdateFieldMarkers(this.statusRecordDescriptor.Columns) + " WHERE id = ?";
+                SQLiteQueryBuilder.BuildInsertParameters(this.updateRecordCommand, this.statusRecordDescriptor.Columns);
                 this.updateRecordCommand.Parameters.Add("id", DbType.Int64);
             }
 
