@@ -72,8 +72,9 @@ namespace CalbeNia.Process.Launcher
             }
             else
             {
-                // Only a public static method is found, and it is invoked with no arguments.
-                Type.GetType(context.EntryPointType).GetMethod(context.EntryPointMethod, BindingFlags.Public | BindingFlags.Static).Invoke(null, null);
+                // Only a public static method of a type in the loaded assembly is found, and it is
+                // invoked with no arguments.
+                loadedAssembly.GetType(context.EntryPointType).GetMethod(context.EntryPointMethod, BindingFlags.Public | BindingFlags.Static).Invoke(null, null);
             }
 
             // Keeps the process alive after the entry point returns; the process ends only when
@@ -98,9 +99,10 @@ namespace CalbeNia.Process.Launcher
         private static void ProcessWatcher()
         {
             var parent = System.Diagnostics.Process.GetProcessById(processParentId);
-            if (parent != null && parent.HasExited == false)
+            // Polled, since Mono's WaitForExit returns at once for a process that is not a child.
+            while (parent != null && parent.HasExited == false)
             {
-                parent.WaitForExit();
+                Thread.Sleep(250);
             }
 
             // Exit code is always 0 once the parent is gone.
