@@ -441,7 +441,7 @@ namespace ObroVik.OL.Design
             ProjectItem item = this.GetService(typeof(ProjectItem)) as ProjectItem;
             if (item != null)
             {
-                GetWindowRect(new IntPtr(((_DTE)item.DTE).MainWindow.HWnd), out rect);
+                GetWindowRect(((_DTE)item.DTE).MainWindow.HWnd, out rect);
             }
             return rect;
         }

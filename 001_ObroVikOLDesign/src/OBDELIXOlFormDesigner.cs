@@ -8,6 +8,8 @@ using ObroVik.Extensions.Design;
 using System.ComponentModel.Design;
 using System.Security.Permissions;
 using System.ComponentModel;
+using Globals = ObroVik.Extensions.Design.Globals;
+using Process = System.Diagnostics.Process;
  
 namespace ObroVik.OL.Design {
 
