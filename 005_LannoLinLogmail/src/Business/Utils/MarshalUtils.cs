@@ -12,9 +12,9 @@ namespace LannoLin.Logmail.Business.Utils
         /// </summary>
         public static int MaybeReleaseComObject(object o)
         {
-            // Returns -1 for null. ReleaseComObject never returns a negative count, so -1 means
-            // nothing was released.
-            return (o != null) ? Marshal.ReleaseComObject(o) : -1;
+            // Returns -1 for null or an object that is not a COM object. ReleaseComObject never
+            // returns a negative count, so -1 means nothing was released.
+            return (o != null && Marshal.IsComObject(o)) ? Marshal.ReleaseComObject(o) : -1;
         }
     }
 }
