@@ -10,19 +10,19 @@ using System.Windows.Forms;
 
 namespace DevComponents.DotNetBar
 {
-    public enum eCornerType { Inherit, Square, Rounded, Diagonal }
+    public enum eCornerType { Inherit, Square }
 
-    public enum eDotNetBarStyle { OfficeXP, Office2003, VS2005, Office2007, StyleManagerControlled }
+    public enum eDotNetBarStyle { Office2007, StyleManagerControlled }
 
-    public enum eButtonColor { Flat, BlueWithBackground, OrangeWithBackground, Orange }
+    public enum eButtonColor { Flat, OrangeWithBackground }
 
-    public enum eStyleBorderType { None, Solid, Dash, Dot }
+    public enum eStyleBorderType { None, Solid }
 
     public enum eShortcut { None, AltDown }
 
     public enum eColorSchemePart { None, BarBackground, BarBackground2, BarDockedBorder, PanelBackground, PanelBackground2 }
 
-    public enum eStyle { Office2007Blue, Office2010Silver, Metro }
+    public enum eStyle { Office2007Blue, Metro }
 
     /// <summary>
     /// The look of a part of a control.
@@ -136,7 +136,7 @@ namespace DevComponents.DotNetBar.Controls
 
 namespace DevComponents.DotNetBar.Validator
 {
-    public enum eHighlightColor { None, Red, Blue, Green, Orange, Custom }
+    public enum eHighlightColor { None, Orange }
 
     /// <summary>
     /// Colours a control's background to draw the eye to it; None gives back its own colour.

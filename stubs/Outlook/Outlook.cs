@@ -12,13 +12,11 @@ using System.Text;
 
 namespace Outlook
 {
-    public enum OlDefaultFolders { olFolderSentMail = 5, olFolderOutbox = 4 }
+    public enum OlDefaultFolders { olFolderSentMail = 5 }
 
-    public enum OlSaveAsType { olTXT = 0, olMSG = 3, olHTML = 5 }
+    public enum OlSaveAsType { olMSG = 3, olHTML = 5 }
 
-    public enum OlAttachmentType { olByValue = 1, olByReference = 4, olEmbeddeditem = 5, olOLE = 6 }
-
-    public enum OlMailRecipientType { olOriginator = 0, olTo = 1, olCC = 2, olBCC = 3 }
+    public enum OlAttachmentType { olByValue = 1, olOLE = 6 }
 
     public enum OlItemType { olMailItem = 0 }
 
@@ -28,7 +26,7 @@ namespace Outlook
     {
         public Application(string userName, string userAddress)
         {
-            Session = new NameSpace(this, new Recipient(userName, userAddress, OlMailRecipientType.olOriginator));
+            Session = new NameSpace(this, new Recipient(userName, userAddress));
         }
 
         public NameSpace Session { get; private set; }
@@ -58,7 +56,7 @@ namespace Outlook
             MAPIFolder folder;
             if (!folders.TryGetValue(folderType, out folder))
             {
-                folders[folderType] = folder = new MAPIFolder(folderType.ToString().Substring("olFolder".Length));
+                folders[folderType] = folder = new MAPIFolder();
             }
             return folder;
         }
@@ -66,35 +64,22 @@ namespace Outlook
 
     public class MAPIFolder
     {
-        internal MAPIFolder(string name)
+        internal MAPIFolder()
         {
-            Name = name;
             Items = new Items();
         }
-
-        public string Name { get; private set; }
 
         public Items Items { get; private set; }
     }
 
+    /// <summary>
+    /// A folder's items; only adding raises an event here.
+    /// </summary>
     public class Items
     {
         private readonly List<object> items = new List<object>();
 
         public event ItemsEvents_ItemAddEventHandler ItemAdd;
-
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        /// <summary>
-        /// 1-based, as the object model's collections are.
-        /// </summary>
-        public object Item(int index)
-        {
-            return items[index - 1];
-        }
 
         internal void Add(object item)
         {
@@ -109,18 +94,15 @@ namespace Outlook
 
     public class Recipient
     {
-        internal Recipient(string name, string address, OlMailRecipientType type)
+        internal Recipient(string name, string address)
         {
             Name = name;
             Address = address;
-            Type = (int)type;
         }
 
         public string Name { get; private set; }
 
         public string Address { get; private set; }
-
-        public int Type { get; set; }
     }
 
     public class Recipients
@@ -138,14 +120,14 @@ namespace Outlook
         }
 
         /// <summary>
-        /// "Name &lt;address&gt;" or a bare address; the recipient is a To recipient.
+        /// "Name &lt;address&gt;" or a bare address.
         /// </summary>
         public Recipient Add(string name)
         {
             var open = name.IndexOf('<');
             var recipient = open < 0
-                ? new Recipient(name.Trim(), name.Trim(), OlMailRecipientType.olTo)
-                : new Recipient(name.Substring(0, open).Trim(), name.Substring(open + 1).TrimEnd('>', ' '), OlMailRecipientType.olTo);
+                ? new Recipient(name.Trim(), name.Trim())
+                : new Recipient(name.Substring(0, open).Trim(), name.Substring(open + 1).TrimEnd('>', ' '));
             recipients.Add(recipient);
             return recipient;
         }
