@@ -465,7 +465,7 @@ namespace ObroVik.OL.Design
                 {
                     // Settings are keyed by the form caption, so the caption set in
                     // CreateCollectionForm must stay the same between saving and loading.
-                    rootKey.DeleteSubKey(form.Text);
+                    rootKey.DeleteSubKey(form.Text, false);
                     rootKey.Close();
                     rootKey = null;
                 }

@@ -127,7 +127,16 @@ namespace Enterprise.Tests.Design
             var manager = new OBDELIXOlFormsManager();
             object item = null;
             Form shown = null;
-            var context = new GridContext(manager, "Items") { Dialog = form => { shown = form; item = editor.NewItem(); } };
+            // The form is shown as a property grid shows it, so its stored bounds are checked on load.
+            var context = new GridContext(manager, "Items") { Dialog = form =>
+            {
+                shown = form;
+                using (var closer = new Timer { Interval = 300, Enabled = true })
+                {
+                    closer.Tick += (sender, e) => { closer.Stop(); item = editor.NewItem(); form.Close(); };
+                    form.ShowDialog();
+                }
+            } };
 
             editor.EditValue(context, context, manager.Items);
 
