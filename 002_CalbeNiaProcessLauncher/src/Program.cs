@@ -39,7 +39,7 @@ namespace CalbeNia.Process.Launcher
             var assemblyFilePath = context.AssemblyName;
             if (!assemblyFilePath.Contains(Path.PathSeparator))
             {
-                assemblyFilePath = Path.Combine(Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName), assemblyFilePath);
+                assemblyFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), assemblyFilePath);
             }
 
             Assembly loadedAssembly = Assembly.LoadFile(assemblyFilePath);

@@ -5,7 +5,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.ServiceModel;
 using System.Text.RegularExpressions;
+using CalbeNia.Process.Common.ProcessManagementReference;
 using Microsoft.CSharp;
 using Xunit;
 
@@ -71,6 +73,26 @@ namespace Enterprise.Tests.Launcher
 
             Assert.Contains("child-1 asks for its startup context", output);
             Assert.Contains("LaunchedExample: Main ran (args: null)", output);
+        }
+
+        [Fact]
+        public void FindsAnAssemblyNamedWithoutAFolderBesideTheLauncher()
+        {
+            var address = "http://127.0.0.1:" + FreePort() + "/pm";
+            var context = new ProcessManagementStartupContext { AssemblyName = "LaunchedExample.exe" };
+            var host = new ServiceHost(new ProcessParent.ProcessManagementService(context), new Uri(address));
+            host.AddServiceEndpoint(typeof(IProcessManagementService), new BasicHttpBinding(), "");
+            host.Open();
+            var launcher = Start("CalbeNia.Process.Launcher.exe", address + " child-1 " + Process.GetCurrentProcess().Id);
+            try
+            {
+                Assert.Equal("LaunchedExample: Main ran (args: null)", launcher.StandardOutput.ReadLine());
+            }
+            finally
+            {
+                if (!launcher.HasExited) launcher.Kill();
+                host.Abort();
+            }
         }
 
         [Fact]
