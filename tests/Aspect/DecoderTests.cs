@@ -24,9 +24,26 @@ namespace Enterprise.Tests.Aspect
             public void Visit(ILOperandValueSignature operand) { Kinds.Add("signature"); }
         }
 
-        private static List<ILInstruction> Decode(string name)
+        private class Generic<T>
         {
-            var method = typeof(OpcodeEncoding).GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            private T value;
+
+            public T Get()
+            {
+                return new Generic<T>().value;
+            }
+
+            public static void NegativeConstants()
+            {
+                Console.WriteLine(-100);
+                Console.WriteLine(-100000);
+                Console.WriteLine(-5000000000L);
+            }
+        }
+
+        private static List<ILInstruction> Decode(string name, Type type = null)
+        {
+            var method = (type ?? typeof(OpcodeEncoding)).GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
             var decoder = new ILDecoder(method);
             var result = new List<ILInstruction>();
             for (var instruction = decoder.NextInstruction(); instruction != null; instruction = decoder.NextInstruction())
@@ -87,12 +104,26 @@ namespace Enterprise.Tests.Aspect
         [Fact]
         public void NumericOperandsKeepTheirWidth()
         {
-            Assert.Equal((uint)0x42424242, Find(Decode("Integer4"), OpCodes.Ldc_I4).Operand.Value);
-            Assert.Equal((ulong)0x4242424288888888, Find(Decode("Integer8"), OpCodes.Ldc_I8).Operand.Value);
+            Assert.Equal(0x42424242, Find(Decode("Integer4"), OpCodes.Ldc_I4).Operand.Value);
+            Assert.Equal(0x4242424288888888, Find(Decode("Integer8"), OpCodes.Ldc_I8).Operand.Value);
             Assert.Equal(0.5f, Find(Decode("Real4"), OpCodes.Ldc_R4).Operand.Value);
             Assert.Equal(0.5d, Find(Decode("Real8"), OpCodes.Ldc_R8).Operand.Value);
-            Assert.Equal((byte)9, Find(Decode("ShortI4"), OpCodes.Ldc_I4_S).Operand.Value);
-            Assert.Equal((uint)268, Decode("LongLocal").First(i => i.OpCode == OpCodes.Ldc_I4).Operand.Value);
+            Assert.Equal((sbyte)9, Find(Decode("ShortI4"), OpCodes.Ldc_I4_S).Operand.Value);
+            Assert.Equal(268, Decode("LongLocal").First(i => i.OpCode == OpCodes.Ldc_I4).Operand.Value);
+            // Constant loads are signed.
+            var negative = Decode("NegativeConstants", typeof(Generic<>));
+            Assert.Equal((sbyte)-100, Find(negative, OpCodes.Ldc_I4_S).Operand.Value);
+            Assert.Equal(-100000, Find(negative, OpCodes.Ldc_I4).Operand.Value);
+            Assert.Equal(-5000000000L, Find(negative, OpCodes.Ldc_I8).Operand.Value);
+        }
+
+        [Fact]
+        public void MembersOfTheMethodsOwnGenericTypeResolve()
+        {
+            var instructions = Decode("Get", typeof(Generic<>));
+
+            Assert.Equal(typeof(Generic<>).GetConstructor(Type.EmptyTypes), ((ILOperandValueMethod)Find(instructions, OpCodes.Newobj).Operand).Method);
+            Assert.Equal(typeof(Generic<>).GetField("value", BindingFlags.Instance | BindingFlags.NonPublic), ((ILOperandValueField)Find(instructions, OpCodes.Ldfld).Operand).Field);
         }
 
         [Fact]

@@ -91,6 +91,16 @@ namespace CalbeNia.Aspect.Decoder
             return BitConverter.ToDouble(GetLeBytes(8), 0);
         }
 
+        private Type[] TypeArguments
+        {
+            get { return context.DeclaringType == null ? null : context.DeclaringType.GetGenericArguments(); }
+        }
+
+        private Type[] MethodArguments
+        {
+            get { return context.IsGenericMethod ? context.GetGenericArguments() : null; }
+        }
+
         private ILOperandValue DecodeOperand(OpCode opcode)
         {
             switch (opcode.OperandType)
@@ -105,23 +115,24 @@ namespace CalbeNia.Aspect.Decoder
                 case OperandType.InlineField:
                     {
                         // Operands of this kind are metadata tokens, resolved against the module
-                        // that declares the decoded method.
-                        var fieldInfo = context.Module.ResolveField((int)GetI4());
+                        // that declares the decoded method, with its type's and its own generic
+                        // arguments.
+                        var fieldInfo = context.Module.ResolveField((int)GetI4(), TypeArguments, MethodArguments);
                         return new ILOperandValueField(fieldInfo);
                     }
                 case OperandType.InlineI:
                     {
-                        var operand = GetI4();
+                        var operand = (int)GetI4();
                         return new ILOperandValueNumeric(operand);
                     }
                 case OperandType.InlineI8:
                     {
-                        var operand = GetI8();
+                        var operand = (long)GetI8();
                         return new ILOperandValueNumeric(operand);
                     }
                 case OperandType.InlineMethod:
                     {
-                        var methodBase = context.Module.ResolveMethod((int)GetI4());
+                        var methodBase = context.Module.ResolveMethod((int)GetI4(), TypeArguments, MethodArguments);
                         return new ILOperandValueMethod(methodBase);
                     }
                 case OperandType.InlineNone:
@@ -162,7 +173,7 @@ namespace CalbeNia.Aspect.Decoder
                     }
                 case OperandType.InlineType:
                     {
-                        var type = context.Module.ResolveType((int)GetI4());
+                        var type = context.Module.ResolveType((int)GetI4(), TypeArguments, MethodArguments);
                         return new ILOperandValueType(type);
                     }
                 case OperandType.InlineVar:
@@ -179,7 +190,7 @@ namespace CalbeNia.Aspect.Decoder
                     }
                 case OperandType.ShortInlineI:
                     {
-                        var operand = GetByte();
+                        var operand = (sbyte)GetByte();
                         return new ILOperandValueNumeric(operand);
                     }
                 case OperandType.ShortInlineR:

@@ -2,7 +2,7 @@ namespace CalbeNia.Aspect.Decoder
 {
     /// <summary>
     /// Operand holding an immediate number or a variable index, boxed in the width the decoder read
-    /// it: byte, UInt16, UInt32, UInt64, float or double.
+    /// it: sbyte, int, long, float or double for constants, byte or UInt16 for indexes.
     /// </summary>
     public class ILOperandValueNumeric : ILOperandValue
     {
