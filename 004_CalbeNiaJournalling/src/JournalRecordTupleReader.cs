@@ -151,9 +151,8 @@ namespace CalbeNia.Journalling
         /// <remarks>Does not touch the reader buffer, the operation is a peek operation.</remarks>
         public long IntegerAt(int offset)
         {
-            // The index is added to the current offset through the indexer, so it is absolute only
-            // when the offset is 0.
-            return (long)(this[offset] ?? 0L);
+            // Read from the tuple itself, not through the indexer, so the index is absolute.
+            return (long)(tuple.ColumnValues[offset] ?? 0L);
         }
 
         /// <summary>
@@ -165,8 +164,8 @@ namespace CalbeNia.Journalling
         /// <remarks>Does not touch the reader buffer, the operation is a peek operation.</remarks>
         public string StringAt(int offset)
         {
-            // Like IntegerAt, the index is relative to the current offset.
-            return (string)this[offset];
+            // Like IntegerAt, the index is absolute.
+            return (string)tuple.ColumnValues[offset];
         }
 
         /// <summary>
@@ -178,8 +177,8 @@ namespace CalbeNia.Journalling
         /// <remarks>Does not touch the reader buffer, the operation is a peek operation.</remarks>
         public byte[] BinaryAt(int offset)
         {
-            // Like IntegerAt, the index is relative to the current offset.
-            return (byte[])this[offset];
+            // Like IntegerAt, the index is absolute.
+            return (byte[])tuple.ColumnValues[offset];
         }
     }
 }

@@ -24,6 +24,11 @@ namespace Enterprise.Tests.Journalling
         [JournalRecordBinded] public string Text { get; set; }
     }
 
+    public class LeveledNoteModel : NoteModel
+    {
+        [JournalRecordBinded] public int Level { get; set; }
+    }
+
     public class JournalTests : IDisposable
     {
         private readonly string file = Path.Combine(Path.GetTempPath(), "journal-" + Guid.NewGuid() + ".db");
@@ -120,8 +125,12 @@ namespace Enterprise.Tests.Journalling
         public void FindWithBoundFieldComparisonAndPlaceholder()
         {
             Add("deploy", 2);
-            var wanted = Add("deploy", 5);
+            var wanted = Add("deploy", 5, 4, "found");
             Add("backup", 7);
+            // A query without a source reads the status columns of every source's records.
+            var byStatus = new JournalQuery(JournalQuery.Field("State") == 4);
+            Assert.Equal(new[] { wanted.RecordId }, journal.FindRecords(byStatus).Select(r => r.RecordId));
+            Assert.Equal("deploy", commands.DeserializeModel(journal.FindRecord(byStatus)).Name);
             var query = new JournalQuery(commands,
                 JournalQuery.Field((CommandModel c) => c.Priority) > 3 & JournalQuery.Field("Name") == JournalQuery.PlaceHolder<string>("name"));
             query.Parameters["Name"] = "deploy";
@@ -144,6 +153,13 @@ namespace Enterprise.Tests.Journalling
             Assert.Equal(record.RecordId, back.JournalRecordId);
             Assert.Equal(new object[] { "deploy", 4, true, model.Created, model.Payload },
                 new object[] { back.Name, back.Priority, back.Done, back.Created, back.Payload });
+
+            // A bound property declared on the model's base class.
+            var leveled = new JournalRecordBindedSource<LeveledNoteModel>("leveled");
+            journal.RegisterSource(leveled);
+            journal.AddRecord(leveled.Serialize(new LeveledNoteModel { Text = "base", Level = 2 }).ToRecord());
+            var note = leveled.DeserializeModel(journal.ReadRecords(leveled).Single());
+            Assert.Equal(new object[] { "base", 2 }, new object[] { note.Text, note.Level });
         }
 
         [Fact]
@@ -257,8 +273,10 @@ namespace Enterprise.Tests.Journalling
             Assert.Null(reader.Next());
             Assert.Equal(0, reader.Available);
             reader.SeekAbsolute(1);
-            Assert.Equal("s", reader.StringAt(1));
-            Assert.Equal(new byte[] { 9 }, reader.BinaryAt(2));
+            // The ...At readers take absolute indexes, wherever the cursor is.
+            Assert.Equal(5L, reader.IntegerAt(0));
+            Assert.Equal("s", reader.StringAt(2));
+            Assert.Equal(new byte[] { 9 }, reader.BinaryAt(3));
             reader.Seek(2);
             Assert.Equal(4, reader.Length);
             Assert.Equal(1, reader.Available);

@@ -180,7 +180,7 @@ namespace CalbeNia.Journalling.Binding
         /// <returns>The attribute value.</returns>
         protected object GetModelValue(IJournalRecordBindable[] models, PropertyInfo property)
         {
-            // If no model has the declaring type, GetModel returns null and GetValue throws
+            // If no model has the looked-up type, GetModel returns null and GetValue throws
             // TargetException for an instance property.
             return property.GetValue(GetModel(models, property), null);
         }
@@ -195,10 +195,11 @@ namespace CalbeNia.Journalling.Binding
         /// property.</returns>
         protected IJournalRecordBindable GetModel(IJournalRecordBindable[] models, PropertyInfo property)
         {
-            // Matching is by exact runtime type against DeclaringType, so a subclass instance or a
-            // property declared on a base class does not match.
+            // Matching is by exact runtime type against the type whose lookup found the property
+            // (ReflectedType), so a property declared on a base class matches, a subclass instance
+            // does not.
             foreach (var model in models)
-                if (model.GetType().Equals(property.DeclaringType))
+                if (model.GetType().Equals(property.ReflectedType))
                     return model;
 
             return null;
@@ -225,7 +226,7 @@ namespace CalbeNia.Journalling.Binding
             // to another model.
             foreach (var bp in bindedProperties)
             {
-                if (bp.Property.DeclaringType.Equals(model.GetType()))
+                if (bp.Property.ReflectedType.Equals(model.GetType()))
                 {
                     // set abolute reader pointer for the value
                     recordReader.Record.SeekAbsolute(offset);

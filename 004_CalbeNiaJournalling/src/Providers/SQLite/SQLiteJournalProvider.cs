@@ -170,11 +170,13 @@ namespace CalbeNia.Journalling.Providers.SQLite
 
         public List<JournalRecord> ReadRecords()
         {
-            SQLiteCommand command = new SQLiteCommand(this.connection);
-            command.CommandText = "SELECT * FROM journal_records ORDER BY id;";
-            List<JournalRecord> retval = new List<JournalRecord>();
-            retval.AddRange(this.ReadRecordsInternal(command));
-            return retval;
+            using (SQLiteCommand command = new SQLiteCommand(this.connection))
+            {
+                command.CommandText = "SELECT * FROM journal_records ORDER BY id;";
+                List<JournalRecord> retval = new List<JournalRecord>();
+                retval.AddRange(this.ReadRecordsInternal(command));
+                return retval;
+            }
         }
 
         /// <summary>
@@ -265,8 +267,9 @@ namespace CalbeNia.Journalling.Providers.SQLite
         public JournalRecord FindRecord(JournalQuery query)
         {
             // The reader is enumerated lazily; returning from inside the loop disposes it after
-            // the first row.
-            IEnumerable<JournalRecord> records = this.ReadRecordsInternalSource(query.Source, this.PrepareFindRecords(query));
+            // the first row. Without a source, the shared table's rows are read with its own layout.
+            IEnumerable<JournalRecord> records = query.Source == null ? this.ReadRecordsInternal(this.PrepareFindRecords(query))
+                : this.ReadRecordsInternalSource(query.Source, this.PrepareFindRecords(query));
             foreach (JournalRecord record in records)
             {
                 return record;
@@ -277,7 +280,8 @@ namespace CalbeNia.Journalling.Providers.SQLite
 
         public List<JournalRecord> FindRecords(JournalQuery query)
         {
-            return new List<JournalRecord>(this.ReadRecordsInternalSource(query.Source, this.PrepareFindRecords(query)));
+            return new List<JournalRecord>(query.Source == null ? this.ReadRecordsInternal(this.PrepareFindRecords(query))
+                : this.ReadRecordsInternalSource(query.Source, this.PrepareFindRecords(query)));
         }
 
         public SQLiteCommand PrepareFindRecords(JournalQuery query)
@@ -307,8 +311,8 @@ namespace CalbeNia.Journalling.Providers.SQLite
         private SQLiteCommand BuildFindQuery(JournalQuery query)
         {
             StringBuilder stm = new StringBuilder();
-            // Without a source the shared table is queried, yet the result is still read with the
-            // per-source column layout by FindRecord and FindRecords.
+            // Without a source the shared table is queried, and FindRecord and FindRecords read it
+            // as ReadRecords does.
             if (query.Source == null)
             {
                 stm.Append("SELECT * FROM journal_records ");
@@ -439,7 +443,8 @@ namespace CalbeNia.Journalling.Providers.SQLite
 
         private bool UpdateRecordStatusInternal(long recordId, JournalRecordStatus status)
         {
-            if (status == null)
+            // Like CreateRecord, a journal without a status descriptor stores no status.
+            if (status == null || this.statusRecordDescriptor == null)
             {
                 return false;
             }
@@ -481,12 +486,14 @@ namespace CalbeNia.Journalling.Providers.SQLite
         /// <param name="source"></param>
         private void CreateSource(IJournalSource source)
         {
-            SQLiteCommand command = new SQLiteCommand(this.connection);
-            command.CommandText = "INSERT INTO journal_sources (external_id) VALUES(?);";
-            command.Parameters.AddWithValue("external_id", source.SourceId);
-            if (command.ExecuteNonQuery() < 1)
+            using (SQLiteCommand command = new SQLiteCommand(this.connection))
             {
-                throw new InvalidOperationException("Cannot create journal source!");
+                command.CommandText = "INSERT INTO journal_sources (external_id) VALUES(?);";
+                command.Parameters.AddWithValue("external_id", source.SourceId);
+                if (command.ExecuteNonQuery() < 1)
+                {
+                    throw new InvalidOperationException("Cannot create journal source!");
+                }
             }
             source.ProviderSourceId = this.query.GetLastInsertId();
 
@@ -520,10 +527,13 @@ namespace CalbeNia.Journalling.Providers.SQLite
         /// <returns></returns>
         private long FindSource(string externalId)
         {
-            SQLiteCommand command = new SQLiteCommand(this.connection);
-            command.CommandText = "SELECT id FROM journal_sources WHERE external_id = ?;";
-            command.Parameters.AddWithValue("external_id", externalId);
-            object res = command.ExecuteScalar();
+            object res;
+            using (SQLiteCommand command = new SQLiteCommand(this.connection))
+            {
+                command.CommandText = "SELECT id FROM journal_sources WHERE external_id = ?;";
+                command.Parameters.AddWithValue("external_id", externalId);
+                res = command.ExecuteScalar();
+            }
             if (res == null)
             {
                 return 0;
