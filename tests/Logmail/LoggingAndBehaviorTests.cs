@@ -54,6 +54,9 @@ namespace Enterprise.Tests.Logmail
             Assert.Equal("4", label.Text);
             forward.DisplayMember = "Missing";
             Assert.Equal(string.Empty, label.Text);
+            forward.DisplayMember = null;
+            combo.SelectedIndex = 0;
+            Assert.Equal(string.Empty, label.Text);
             forward.ComboBox = new ComboBox();
             forward.DisplayMember = "Major";
             combo.SelectedIndex = 0;

@@ -280,6 +280,8 @@ namespace Enterprise.Tests.Logmail
             Assert.Equal(Path.Combine(folder, "Cafe deja vu.msg"), FileUtils.PrepareFileName(Path.Combine(folder, "Café déjà vu.msg")));
             var longName = FileUtils.PrepareFileName(Path.Combine(folder, new string('s', 100) + ".msg"));
             Assert.Equal(64, Path.GetFileNameWithoutExtension(longName).Length);
+            // The cut does not split a character that takes two UTF-16 units.
+            Assert.Equal(Path.Combine(folder, new string('s', 63) + ".msg"), FileUtils.PrepareFileName(Path.Combine(folder, new string('s', 63) + "\U0001F600.msg")));
             File.WriteAllText(Path.Combine(folder, "same.msg"), "");
             File.WriteAllText(Path.Combine(folder, "same_1.msg"), "");
             Assert.Equal(Path.Combine(folder, "same_2.msg"), FileUtils.PrepareFileName(Path.Combine(folder, "same.msg")));

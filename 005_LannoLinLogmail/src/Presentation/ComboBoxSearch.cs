@@ -15,7 +15,7 @@ namespace LannoLin.Logmail.Presentation
         #region [P-Invoke declarations]
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
         static extern IntPtr SendMessage(IntPtr hWnd, uint Msg,
-            long wParam, long lParam);
+            IntPtr wParam, IntPtr lParam);
         const uint WM_SETCURSOR = 0x20;
         #endregion
 
@@ -347,7 +347,7 @@ namespace LannoLin.Logmail.Presentation
             {
                 this.DroppedDown = true;
                 // Sends WM_SETCURSOR to the box once the list has dropped down.
-                SendMessage(this.Handle, WM_SETCURSOR, 0, 0);
+                SendMessage(this.Handle, WM_SETCURSOR, IntPtr.Zero, IntPtr.Zero);
             }
             this.Text = s;
             this.SelectionStart = selStart;

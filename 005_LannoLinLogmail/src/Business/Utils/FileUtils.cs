@@ -20,7 +20,8 @@ namespace LannoLin.Logmail.Business.Utils
             string fName = Path.GetFileNameWithoutExtension(mailFilePath);
             if (fName.Length > length)
             {
-                fName = fName.Substring(0, length);
+                // A character of two UTF-16 units is kept whole or dropped whole.
+                fName = fName.Substring(0, char.IsHighSurrogate(fName[length - 1]) ? length - 1 : length);
             }
 
             return Path.Combine(Path.GetDirectoryName(mailFilePath), fName + Path.GetExtension(mailFilePath));

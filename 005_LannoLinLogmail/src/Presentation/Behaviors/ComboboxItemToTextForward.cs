@@ -96,10 +96,9 @@ namespace LannoLin.Logmail.Presentation.Behaviors
             if (selected != null)
             {
                 Type type = selected.GetType();
-                // The property is looked up by name on the runtime type of the selected item.
-                // Type.GetProperty throws on a null name, so DisplayMember must be set before an
-                // item is selected.
-                PropertyInfo property = type.GetProperty(displayMember);
+                // The property is looked up by name on the runtime type of the selected item; with
+                // no DisplayMember there is none.
+                PropertyInfo property = displayMember == null ? null : type.GetProperty(displayMember);
                 if (property != null)
                 {
                     object value = property.GetValue(selected, null);

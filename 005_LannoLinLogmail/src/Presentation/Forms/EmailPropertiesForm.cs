@@ -513,17 +513,20 @@ namespace LannoLin.Logmail.Presentation.Forms
                 if (external.ContactFor > 0)
                 {
                     // DataSource is cleared first because Items cannot be added to a combobox
-                    // while it is data bound.
+                    // while it is data bound; Items are cleared for a box that was not bound.
                     this.cbbAssociate.DataSource = null;
+                    this.cbbAssociate.Items.Clear();
                     this.cbbAssociate.Items.Add(external.ContactForAssociate);
                     this.cbbAssociate.SelectedItem = external.ContactForAssociate;
                     this.cbbContact.DataSource = null;
+                    this.cbbContact.Items.Clear();
                     this.cbbContact.Items.Add(external);
                     this.cbbContact.SelectedItem = external;
                 }
 				else if (external.SupplierNo > 0 || external.CustomerNo > 0)
                 {
                     this.cbbAssociate.DataSource = null;
+                    this.cbbAssociate.Items.Clear();
                     this.cbbAssociate.Items.Add(external);
                     this.cbbAssociate.SelectedItem = external;
                 } else
