@@ -519,6 +519,7 @@ namespace ObroVik.OL.Design
         protected override CollectionForm CreateCollectionForm()
         {
             CollectionForm form = base.CreateCollectionForm();
+            collectionForm = form;
             Form frm = form as Form;
             if (frm != null)
             {
@@ -590,7 +591,7 @@ namespace ObroVik.OL.Design
         /// </summary>
         public override bool CanConvertTo(ITypeDescriptorContext context, Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertTo(context, sourceType);
         }
 
         /// <summary>
@@ -601,10 +602,8 @@ namespace ObroVik.OL.Design
         {
             if (destinationType == typeof(string))
             {
-                // The text is built from the property's current value read through the context,
-                // not from the value argument, so a context with an instance and property
-                // descriptor is required.
-                OBDELIXOlExplorerItemTypes val = (OBDELIXOlExplorerItemTypes)context.PropertyDescriptor.GetValue(context.Instance);
+                // The text is built from the value argument, so no context is needed.
+                OBDELIXOlExplorerItemTypes val = (OBDELIXOlExplorerItemTypes)value;
 
                 string el = ((val & OBDELIXOlExplorerItemTypes.óMail) ==
                     OBDELIXOlExplorerItemTypes.óMail ? "Mail;" : "") +
@@ -644,7 +643,7 @@ namespace ObroVik.OL.Design
         public override bool CanConvertFrom(ITypeDescriptorContext context, 
             Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
         }
 
         /// <summary>

@@ -16,16 +16,16 @@ namespace ObroVik.OL.Design
     {
         public override bool CanConvertTo(ITypeDescriptorContext context, Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertTo(context, sourceType);
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
             if (destinationType == typeof(string))
             {
-                // The value is taken from the property descriptor instead of the value argument,
-                // and the unbox to int requires an int-backed property value.
-                long v = (int)context.PropertyDescriptor.GetValue(context.Instance);
+                // The value argument is converted, so no context is needed; the unbox to int
+                // requires an int-backed value.
+                long v = (int)value;
                 // Names are tested in this fixed order, each only when all of its bits are
                 // present. If one region's bits contain another's, both names appear, and parsing
                 // the text back ORs them together again.
@@ -64,7 +64,7 @@ namespace ObroVik.OL.Design
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
         }
 
         /// <summary>

@@ -135,7 +135,8 @@ namespace ObroVik.OL.Design {
 		}
 
 		protected void OnResetRegions(object sender, EventArgs e) {
-			ThrowError("A directive not found. (OnResetRegions)");
+			// The ProgID is resolved first, as the module keys below are opened with it.
+			OBDELIXSolutionUtilites.ProcessClasses(new OBDELIXSolutionUtilites.OnProcessClass(this.OnSetAddinProgID));
 
 			RegistryKey RemoteKey = Utils.OutlookFormAddinsRegistryKey(true);
 				if(RemoteKey != null) {

@@ -17,16 +17,16 @@ namespace ObroVik.OL.Design
     {
         public override bool CanConvertTo(ITypeDescriptorContext context, Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertTo(context, sourceType);
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
             if (destinationType == typeof(string))
             {
-                // The value is read from the property descriptor, not from the value argument, and
-                // is unboxed as int, so the property must hold an int-backed value.
-                long v = (int)context.PropertyDescriptor.GetValue(context.Instance);
+                // The value argument is unboxed as int, so it must be an int-backed value; no
+                // context is needed.
+                long v = (int)value;
                 // Each name is added only when all of its bits are set, in this fixed order; for
                 // example, a value with the LeftSubpane and TopSubpane bits gives
                 // "LeftSubpane;TopSubpane;".
@@ -54,7 +54,7 @@ namespace ObroVik.OL.Design
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
         }
 
         /// <summary>

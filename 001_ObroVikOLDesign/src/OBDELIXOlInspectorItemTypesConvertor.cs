@@ -17,16 +17,15 @@ namespace ObroVik.OL.Design
     {
         public override bool CanConvertTo(ITypeDescriptorContext context, Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertTo(context, sourceType);
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
             if (destinationType == typeof(string))
             {
-                // Reads the current property value through the descriptor and unboxes it as int,
-                // so the value argument is never used.
-                long v = (int)context.PropertyDescriptor.GetValue(context.Instance);
+                // Unboxes the value argument as int; no context is needed.
+                long v = (int)value;
                 // Each type is listed only when every one of its bits is set. If one type's value
                 // is a superset of another's, both names are shown, for example both "Task" and
                 // "TaskRequest" if their bits overlap that way.
@@ -69,7 +68,7 @@ namespace ObroVik.OL.Design
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
         }
 
         /// <summary>

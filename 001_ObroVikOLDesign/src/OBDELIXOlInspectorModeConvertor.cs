@@ -16,16 +16,15 @@ namespace ObroVik.OL.Design
     {
         public override bool CanConvertTo(ITypeDescriptorContext context, Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertTo(context, sourceType);
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
             if (destinationType == typeof(string))
             {
-                // Reads the value through the property descriptor and unboxes it as int; the value
-                // argument is ignored.
-                long v = (int)context.PropertyDescriptor.GetValue(context.Instance);
+                // Unboxes the value argument as int; no context is needed.
+                long v = (int)value;
                 string res = 
                     ((v & (long)OBDELIXOlInspectorMode.Read) == (long)OBDELIXOlInspectorMode.Read ? "Read;" : "") +
                     ((v & (long)OBDELIXOlInspectorMode.Compose) == (long)OBDELIXOlInspectorMode.Compose ? "Compose;" : "");
@@ -47,7 +46,7 @@ namespace ObroVik.OL.Design
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
-            return true;
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
         }
 
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)

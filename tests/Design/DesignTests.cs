@@ -58,7 +58,7 @@ namespace Enterprise.Tests.Design
         private static string Text(object item, string property)
         {
             var context = new GridContext(item, property);
-            return context.PropertyDescriptor.Converter.ConvertToString(context, null);
+            return context.PropertyDescriptor.Converter.ConvertToString(context, context.PropertyDescriptor.GetValue(item));
         }
 
         private static object Parse(object item, string property, string text)
@@ -83,6 +83,10 @@ namespace Enterprise.Tests.Design
             {
                 var text = Text(item, property);
                 Assert.Contains(";", text);
+                var descriptor = TypeDescriptor.GetProperties(item)[property];
+                // The value given is converted, with or without a context; only text is offered.
+                Assert.Equal(text, descriptor.Converter.ConvertToString(descriptor.GetValue(item)));
+                Assert.False(descriptor.Converter.CanConvertTo(typeof(InstanceDescriptor)));
                 Assert.Equal(TypeDescriptor.GetProperties(item)[property].GetValue(item), Parse(item, property, text));
             }
             Assert.Equal("Read;Compose", Text(item, "InspectorMode"));
@@ -259,15 +263,26 @@ namespace Enterprise.Tests.Design
         }
 
         [Fact]
-        public void FormDesignerVerbsAndItsResetRegionsDirectiveError()
+        public void FormDesignerVerbsAndItsResetRegions()
         {
             var host = (IDesignerHost)new DesignSurface(typeof(OBDELIXOlForm)).GetService(typeof(IDesignerHost));
             var designer = (ComponentDesigner)host.GetDesigner(host.RootComponent);
+            using (var key = Registry.CurrentUser.CreateSubKey(Utils.FormAddinsKeyPath))
+            {
+                key.SetValue("Region", "x");
+            }
 
             Assert.Equal(new[] { "Getting Started", "Reset Regions", "About..." }, designer.Verbs.Cast<DesignerVerb>().Select(v => v.Text));
             designer.Verbs[0].Invoke();
-            var error = Assert.ThrowsAny<Exception>(() => designer.Verbs[1].Invoke());
-            Assert.Equal("A directive not found. (OnResetRegions)", (error.InnerException ?? error).Message);
+            using (var closer = new Timer { Interval = 300, Enabled = true })
+            {
+                closer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Close());
+                designer.Verbs[1].Invoke();
+            }
+            using (var key = Registry.CurrentUser.OpenSubKey(Utils.FormAddinsKeyPath))
+            {
+                Assert.Equal(0, key.ValueCount);
+            }
         }
 
         [Fact]
