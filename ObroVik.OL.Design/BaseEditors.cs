@@ -80,26 +80,26 @@ namespace ObroVik.OL.Design
                         // that name, so reordering the items or these lines alone would tie a
                         // check box to the wrong flag. A missing value gives zero, so every box
                         // starts unchecked.
-                        listBox.SetItemCheckState(0, ((val & OBDELIXOlInspectorItemTypes.órecipient) == OBDELIXOlInspectorItemTypes.órecipient ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(1, ((val & OBDELIXOlInspectorItemTypes.óappointment) == OBDELIXOlInspectorItemTypes.óappointment ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(2, ((val & OBDELIXOlInspectorItemTypes.ómeetingRequest) == OBDELIXOlInspectorItemTypes.ómeetingRequest ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(3, ((val & OBDELIXOlInspectorItemTypes.ómeetingCancellation) == OBDELIXOlInspectorItemTypes.ómeetingCancellation ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(4, ((val & OBDELIXOlInspectorItemTypes.ómeetingResponseNegative) == OBDELIXOlInspectorItemTypes.ómeetingResponseNegative ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(5, ((val & OBDELIXOlInspectorItemTypes.ómeetingResponsePositive) == OBDELIXOlInspectorItemTypes.ómeetingResponsePositive ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(6, ((val & OBDELIXOlInspectorItemTypes.ómeetingResponseTentative) == OBDELIXOlInspectorItemTypes.ómeetingResponseTentative ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(7, ((val & OBDELIXOlInspectorItemTypes.ócontact) == OBDELIXOlInspectorItemTypes.ócontact ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(8, ((val & OBDELIXOlInspectorItemTypes.ójournal) == OBDELIXOlInspectorItemTypes.ójournal ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(9, ((val & OBDELIXOlInspectorItemTypes.ómail) == OBDELIXOlInspectorItemTypes.ómail ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(10, ((val & OBDELIXOlInspectorItemTypes.ópost) == OBDELIXOlInspectorItemTypes.ópost ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(11, ((val & OBDELIXOlInspectorItemTypes.ótask) == OBDELIXOlInspectorItemTypes.ótask ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(12, ((val & OBDELIXOlInspectorItemTypes.ótaskRequest) == OBDELIXOlInspectorItemTypes.ótaskRequest ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(13, ((val & OBDELIXOlInspectorItemTypes.ótaskRequestUpdate) == OBDELIXOlInspectorItemTypes.ótaskRequestUpdate ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(14, ((val & OBDELIXOlInspectorItemTypes.ótaskRequestAccept) == OBDELIXOlInspectorItemTypes.ótaskRequestAccept ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(15, ((val & OBDELIXOlInspectorItemTypes.ótaskRequestDecline) == OBDELIXOlInspectorItemTypes.ótaskRequestDecline ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(16, ((val & OBDELIXOlInspectorItemTypes.ódistributionList) == OBDELIXOlInspectorItemTypes.ódistributionList ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(17, ((val & OBDELIXOlInspectorItemTypes.óreport) == OBDELIXOlInspectorItemTypes.óreport ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(18, ((val & OBDELIXOlInspectorItemTypes.ósharing) == OBDELIXOlInspectorItemTypes.ósharing ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(19, ((val & OBDELIXOlInspectorItemTypes.ómobile) == OBDELIXOlInspectorItemTypes.ómobile ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(0, ((val & OBDELIXOlInspectorItemTypes.Recipient) == OBDELIXOlInspectorItemTypes.Recipient ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(1, ((val & OBDELIXOlInspectorItemTypes.Appointment) == OBDELIXOlInspectorItemTypes.Appointment ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(2, ((val & OBDELIXOlInspectorItemTypes.MeetingRequest) == OBDELIXOlInspectorItemTypes.MeetingRequest ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(3, ((val & OBDELIXOlInspectorItemTypes.MeetingCancellation) == OBDELIXOlInspectorItemTypes.MeetingCancellation ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(4, ((val & OBDELIXOlInspectorItemTypes.MeetingResponseNegative) == OBDELIXOlInspectorItemTypes.MeetingResponseNegative ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(5, ((val & OBDELIXOlInspectorItemTypes.MeetingResponsePositive) == OBDELIXOlInspectorItemTypes.MeetingResponsePositive ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(6, ((val & OBDELIXOlInspectorItemTypes.MeetingResponseTentative) == OBDELIXOlInspectorItemTypes.MeetingResponseTentative ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(7, ((val & OBDELIXOlInspectorItemTypes.Contact) == OBDELIXOlInspectorItemTypes.Contact ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(8, ((val & OBDELIXOlInspectorItemTypes.Journal) == OBDELIXOlInspectorItemTypes.Journal ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(9, ((val & OBDELIXOlInspectorItemTypes.Mail) == OBDELIXOlInspectorItemTypes.Mail ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(10, ((val & OBDELIXOlInspectorItemTypes.Post) == OBDELIXOlInspectorItemTypes.Post ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(11, ((val & OBDELIXOlInspectorItemTypes.Task) == OBDELIXOlInspectorItemTypes.Task ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(12, ((val & OBDELIXOlInspectorItemTypes.TaskRequest) == OBDELIXOlInspectorItemTypes.TaskRequest ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(13, ((val & OBDELIXOlInspectorItemTypes.TaskRequestUpdate) == OBDELIXOlInspectorItemTypes.TaskRequestUpdate ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(14, ((val & OBDELIXOlInspectorItemTypes.TaskRequestAccept) == OBDELIXOlInspectorItemTypes.TaskRequestAccept ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(15, ((val & OBDELIXOlInspectorItemTypes.TaskRequestDecline) == OBDELIXOlInspectorItemTypes.TaskRequestDecline ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(16, ((val & OBDELIXOlInspectorItemTypes.DistributionList) == OBDELIXOlInspectorItemTypes.DistributionList ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(17, ((val & OBDELIXOlInspectorItemTypes.Report) == OBDELIXOlInspectorItemTypes.Report ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(18, ((val & OBDELIXOlInspectorItemTypes.Sharing) == OBDELIXOlInspectorItemTypes.Sharing ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(19, ((val & OBDELIXOlInspectorItemTypes.Mobile) == OBDELIXOlInspectorItemTypes.Mobile ? CheckState.Checked : CheckState.Unchecked));
                         // DropDownControl blocks until the drop-down closes, so the check states
                         // read below are the user's final choice.
                         edSvc.DropDownControl(listBox);
@@ -107,26 +107,26 @@ namespace ObroVik.OL.Design
                         // in the incoming value that has no box in the list is not carried into
                         // the returned value.
                         val = (OBDELIXOlInspectorItemTypes)0;
-                        if (listBox.GetItemCheckState(0) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.órecipient;
-                        if (listBox.GetItemCheckState(1) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.óappointment;
-                        if (listBox.GetItemCheckState(2) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ómeetingRequest;
-                        if (listBox.GetItemCheckState(3) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ómeetingCancellation;
-                        if (listBox.GetItemCheckState(4) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ómeetingResponseNegative;
-                        if (listBox.GetItemCheckState(5) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ómeetingResponsePositive;
-                        if (listBox.GetItemCheckState(6) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ómeetingResponseTentative;
-                        if (listBox.GetItemCheckState(7) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ócontact;
-                        if (listBox.GetItemCheckState(8) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ójournal;
-                        if (listBox.GetItemCheckState(9) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ómail;
-                        if (listBox.GetItemCheckState(10) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ópost;
-                        if (listBox.GetItemCheckState(11) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ótask;
-                        if (listBox.GetItemCheckState(12) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ótaskRequest;
-                        if (listBox.GetItemCheckState(13) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ótaskRequestUpdate;
-                        if (listBox.GetItemCheckState(14) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ótaskRequestAccept;
-                        if (listBox.GetItemCheckState(15) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ótaskRequestDecline;
-                        if (listBox.GetItemCheckState(16) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ódistributionList;
-                        if (listBox.GetItemCheckState(17) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.óreport;
-                        if (listBox.GetItemCheckState(18) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ósharing;
-                        if (listBox.GetItemCheckState(19) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.ómobile;
+                        if (listBox.GetItemCheckState(0) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Recipient;
+                        if (listBox.GetItemCheckState(1) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Appointment;
+                        if (listBox.GetItemCheckState(2) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.MeetingRequest;
+                        if (listBox.GetItemCheckState(3) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.MeetingCancellation;
+                        if (listBox.GetItemCheckState(4) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.MeetingResponseNegative;
+                        if (listBox.GetItemCheckState(5) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.MeetingResponsePositive;
+                        if (listBox.GetItemCheckState(6) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.MeetingResponseTentative;
+                        if (listBox.GetItemCheckState(7) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Contact;
+                        if (listBox.GetItemCheckState(8) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Journal;
+                        if (listBox.GetItemCheckState(9) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Mail;
+                        if (listBox.GetItemCheckState(10) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Post;
+                        if (listBox.GetItemCheckState(11) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Task;
+                        if (listBox.GetItemCheckState(12) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.TaskRequest;
+                        if (listBox.GetItemCheckState(13) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.TaskRequestUpdate;
+                        if (listBox.GetItemCheckState(14) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.TaskRequestAccept;
+                        if (listBox.GetItemCheckState(15) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.TaskRequestDecline;
+                        if (listBox.GetItemCheckState(16) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.DistributionList;
+                        if (listBox.GetItemCheckState(17) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Report;
+                        if (listBox.GetItemCheckState(18) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Sharing;
+                        if (listBox.GetItemCheckState(19) == CheckState.Checked) val |= OBDELIXOlInspectorItemTypes.Mobile;
                         value = val;
                     }
                 }
@@ -206,20 +206,20 @@ namespace ObroVik.OL.Design
                         }
                         // The indices follow the order of the names added in the constructor, and
                         // both must change together.
-                        listBox.SetItemCheckState(0, ((val & OBDELIXOlInspectorAllowedDropRegions.óbottomSubpane) == OBDELIXOlInspectorAllowedDropRegions.óbottomSubpane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(1, ((val & OBDELIXOlInspectorAllowedDropRegions.óleftSubpane) == OBDELIXOlInspectorAllowedDropRegions.óleftSubpane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(2, ((val & OBDELIXOlInspectorAllowedDropRegions.órightSubpane) == OBDELIXOlInspectorAllowedDropRegions.órightSubpane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(3, ((val & OBDELIXOlInspectorAllowedDropRegions.ótopSubpane) == OBDELIXOlInspectorAllowedDropRegions.ótopSubpane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(4, ((val & OBDELIXOlInspectorAllowedDropRegions.óinspectorRegion) == OBDELIXOlInspectorAllowedDropRegions.óinspectorRegion ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(0, ((val & OBDELIXOlInspectorAllowedDropRegions.BottomSubpane) == OBDELIXOlInspectorAllowedDropRegions.BottomSubpane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(1, ((val & OBDELIXOlInspectorAllowedDropRegions.LeftSubpane) == OBDELIXOlInspectorAllowedDropRegions.LeftSubpane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(2, ((val & OBDELIXOlInspectorAllowedDropRegions.RightSubpane) == OBDELIXOlInspectorAllowedDropRegions.RightSubpane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(3, ((val & OBDELIXOlInspectorAllowedDropRegions.TopSubpane) == OBDELIXOlInspectorAllowedDropRegions.TopSubpane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(4, ((val & OBDELIXOlInspectorAllowedDropRegions.InspectorRegion) == OBDELIXOlInspectorAllowedDropRegions.InspectorRegion ? CheckState.Checked : CheckState.Unchecked));
                         edSvc.DropDownControl(listBox);
                         // As in the other editors, the value is rebuilt from zero, so bits without
                         // a check box are not kept.
                         val = (OBDELIXOlInspectorAllowedDropRegions)0;
-                        if (listBox.GetItemCheckState(0) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.óbottomSubpane;
-                        if (listBox.GetItemCheckState(1) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.óleftSubpane;
-                        if (listBox.GetItemCheckState(2) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.órightSubpane;
-                        if (listBox.GetItemCheckState(3) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.ótopSubpane;
-                        if (listBox.GetItemCheckState(4) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.óinspectorRegion;
+                        if (listBox.GetItemCheckState(0) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.BottomSubpane;
+                        if (listBox.GetItemCheckState(1) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.LeftSubpane;
+                        if (listBox.GetItemCheckState(2) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.RightSubpane;
+                        if (listBox.GetItemCheckState(3) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.TopSubpane;
+                        if (listBox.GetItemCheckState(4) == CheckState.Checked) val |= OBDELIXOlInspectorAllowedDropRegions.InspectorRegion;
                         value = val;
                     }
                 }
@@ -306,42 +306,42 @@ namespace ObroVik.OL.Design
                         // The names here are in a different order from the inspector regions
                         // editor, so the indices follow this class's own constructor and must not
                         // be copied from the other class.
-                        listBox.SetItemCheckState(0, ((val & OBDELIXOlExplorerAllowedDropRegions.ótopSubpane) == OBDELIXOlExplorerAllowedDropRegions.ótopSubpane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(1, ((val & OBDELIXOlExplorerAllowedDropRegions.óbottomSubpane) == OBDELIXOlExplorerAllowedDropRegions.óbottomSubpane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(2, ((val & OBDELIXOlExplorerAllowedDropRegions.órightSubpane) == OBDELIXOlExplorerAllowedDropRegions.órightSubpane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(3, ((val & OBDELIXOlExplorerAllowedDropRegions.óleftSubpane) == OBDELIXOlExplorerAllowedDropRegions.óleftSubpane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(4, ((val & OBDELIXOlExplorerAllowedDropRegions.óbottomOutlookBar) == OBDELIXOlExplorerAllowedDropRegions.óbottomOutlookBar ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(5, ((val & OBDELIXOlExplorerAllowedDropRegions.óbottomNavigationPane) == OBDELIXOlExplorerAllowedDropRegions.óbottomNavigationPane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(6, ((val & OBDELIXOlExplorerAllowedDropRegions.óbottomTodoBar) == OBDELIXOlExplorerAllowedDropRegions.óbottomTodoBar ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(7, ((val & OBDELIXOlExplorerAllowedDropRegions.ótopReadingPane) == OBDELIXOlExplorerAllowedDropRegions.ótopReadingPane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(8, ((val & OBDELIXOlExplorerAllowedDropRegions.óbottomReadingPane) == OBDELIXOlExplorerAllowedDropRegions.óbottomReadingPane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(9, ((val & OBDELIXOlExplorerAllowedDropRegions.óleftReadingPane) == OBDELIXOlExplorerAllowedDropRegions.óleftReadingPane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(10, ((val & OBDELIXOlExplorerAllowedDropRegions.órightReadingPane) == OBDELIXOlExplorerAllowedDropRegions.órightReadingPane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(11, ((val & OBDELIXOlExplorerAllowedDropRegions.óreadingPane) == OBDELIXOlExplorerAllowedDropRegions.óreadingPane ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(12, ((val & OBDELIXOlExplorerAllowedDropRegions.ófolderView) == OBDELIXOlExplorerAllowedDropRegions.ófolderView ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(13, ((val & OBDELIXOlExplorerAllowedDropRegions.ódockTop) == OBDELIXOlExplorerAllowedDropRegions.ódockTop ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(14, ((val & OBDELIXOlExplorerAllowedDropRegions.ódockBottom) == OBDELIXOlExplorerAllowedDropRegions.ódockBottom ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(15, ((val & OBDELIXOlExplorerAllowedDropRegions.ódockRight) == OBDELIXOlExplorerAllowedDropRegions.ódockRight ? CheckState.Checked : CheckState.Unchecked));
-                        listBox.SetItemCheckState(16, ((val & OBDELIXOlExplorerAllowedDropRegions.ódockLeft) == OBDELIXOlExplorerAllowedDropRegions.ódockLeft ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(0, ((val & OBDELIXOlExplorerAllowedDropRegions.TopSubpane) == OBDELIXOlExplorerAllowedDropRegions.TopSubpane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(1, ((val & OBDELIXOlExplorerAllowedDropRegions.BottomSubpane) == OBDELIXOlExplorerAllowedDropRegions.BottomSubpane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(2, ((val & OBDELIXOlExplorerAllowedDropRegions.RightSubpane) == OBDELIXOlExplorerAllowedDropRegions.RightSubpane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(3, ((val & OBDELIXOlExplorerAllowedDropRegions.LeftSubpane) == OBDELIXOlExplorerAllowedDropRegions.LeftSubpane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(4, ((val & OBDELIXOlExplorerAllowedDropRegions.BottomOutlookBar) == OBDELIXOlExplorerAllowedDropRegions.BottomOutlookBar ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(5, ((val & OBDELIXOlExplorerAllowedDropRegions.BottomNavigationPane) == OBDELIXOlExplorerAllowedDropRegions.BottomNavigationPane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(6, ((val & OBDELIXOlExplorerAllowedDropRegions.BottomTodoBar) == OBDELIXOlExplorerAllowedDropRegions.BottomTodoBar ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(7, ((val & OBDELIXOlExplorerAllowedDropRegions.TopReadingPane) == OBDELIXOlExplorerAllowedDropRegions.TopReadingPane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(8, ((val & OBDELIXOlExplorerAllowedDropRegions.BottomReadingPane) == OBDELIXOlExplorerAllowedDropRegions.BottomReadingPane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(9, ((val & OBDELIXOlExplorerAllowedDropRegions.LeftReadingPane) == OBDELIXOlExplorerAllowedDropRegions.LeftReadingPane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(10, ((val & OBDELIXOlExplorerAllowedDropRegions.RightReadingPane) == OBDELIXOlExplorerAllowedDropRegions.RightReadingPane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(11, ((val & OBDELIXOlExplorerAllowedDropRegions.ReadingPane) == OBDELIXOlExplorerAllowedDropRegions.ReadingPane ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(12, ((val & OBDELIXOlExplorerAllowedDropRegions.FolderView) == OBDELIXOlExplorerAllowedDropRegions.FolderView ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(13, ((val & OBDELIXOlExplorerAllowedDropRegions.DockTop) == OBDELIXOlExplorerAllowedDropRegions.DockTop ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(14, ((val & OBDELIXOlExplorerAllowedDropRegions.DockBottom) == OBDELIXOlExplorerAllowedDropRegions.DockBottom ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(15, ((val & OBDELIXOlExplorerAllowedDropRegions.DockRight) == OBDELIXOlExplorerAllowedDropRegions.DockRight ? CheckState.Checked : CheckState.Unchecked));
+                        listBox.SetItemCheckState(16, ((val & OBDELIXOlExplorerAllowedDropRegions.DockLeft) == OBDELIXOlExplorerAllowedDropRegions.DockLeft ? CheckState.Checked : CheckState.Unchecked));
                         edSvc.DropDownControl(listBox);
                         val = (OBDELIXOlExplorerAllowedDropRegions)0;
-                        if (listBox.GetItemCheckState(0) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.ótopSubpane;
-                        if (listBox.GetItemCheckState(1) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.óbottomSubpane;
-                        if (listBox.GetItemCheckState(2) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.órightSubpane;
-                        if (listBox.GetItemCheckState(3) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.óleftSubpane;
-                        if (listBox.GetItemCheckState(4) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.óbottomOutlookBar;
-                        if (listBox.GetItemCheckState(5) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.óbottomNavigationPane;
-                        if (listBox.GetItemCheckState(6) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.óbottomTodoBar;
-                        if (listBox.GetItemCheckState(7) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.ótopReadingPane;
-                        if (listBox.GetItemCheckState(8) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.óbottomReadingPane;
-                        if (listBox.GetItemCheckState(9) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.óleftReadingPane;
-                        if (listBox.GetItemCheckState(10) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.órightReadingPane;
-                        if (listBox.GetItemCheckState(11) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.óreadingPane;
-                        if (listBox.GetItemCheckState(12) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.ófolderView;
-                        if (listBox.GetItemCheckState(13) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.ódockTop;
-                        if (listBox.GetItemCheckState(14) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.ódockBottom;
-                        if (listBox.GetItemCheckState(15) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.ódockRight;
-                        if (listBox.GetItemCheckState(16) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.ódockLeft;
+                        if (listBox.GetItemCheckState(0) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.TopSubpane;
+                        if (listBox.GetItemCheckState(1) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.BottomSubpane;
+                        if (listBox.GetItemCheckState(2) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.RightSubpane;
+                        if (listBox.GetItemCheckState(3) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.LeftSubpane;
+                        if (listBox.GetItemCheckState(4) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.BottomOutlookBar;
+                        if (listBox.GetItemCheckState(5) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.BottomNavigationPane;
+                        if (listBox.GetItemCheckState(6) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.BottomTodoBar;
+                        if (listBox.GetItemCheckState(7) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.TopReadingPane;
+                        if (listBox.GetItemCheckState(8) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.BottomReadingPane;
+                        if (listBox.GetItemCheckState(9) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.LeftReadingPane;
+                        if (listBox.GetItemCheckState(10) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.RightReadingPane;
+                        if (listBox.GetItemCheckState(11) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.ReadingPane;
+                        if (listBox.GetItemCheckState(12) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.FolderView;
+                        if (listBox.GetItemCheckState(13) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.DockTop;
+                        if (listBox.GetItemCheckState(14) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.DockBottom;
+                        if (listBox.GetItemCheckState(15) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.DockRight;
+                        if (listBox.GetItemCheckState(16) == CheckState.Checked) val |= OBDELIXOlExplorerAllowedDropRegions.DockLeft;
                         value = val;
                     }
                 }
@@ -605,22 +605,22 @@ namespace ObroVik.OL.Design
                 // The text is built from the value argument, so no context is needed.
                 OBDELIXOlExplorerItemTypes val = (OBDELIXOlExplorerItemTypes)value;
 
-                string el = ((val & OBDELIXOlExplorerItemTypes.óMail) ==
-                    OBDELIXOlExplorerItemTypes.óMail ? "Mail;" : "") +
-                    ((val & OBDELIXOlExplorerItemTypes.óAppointment) ==
-                    OBDELIXOlExplorerItemTypes.óAppointment ? "Appointment;" : "") +
-                    ((val & OBDELIXOlExplorerItemTypes.óContact) ==
-                    OBDELIXOlExplorerItemTypes.óContact ? "Contact;" : "") +
-                    ((val & OBDELIXOlExplorerItemTypes.óTask) ==
-                    OBDELIXOlExplorerItemTypes.óTask ? "Task;" : "") +
-                    ((val & OBDELIXOlExplorerItemTypes.óJournal) ==
-                    OBDELIXOlExplorerItemTypes.óJournal ? "Journal;" : "") +
-                    ((val & OBDELIXOlExplorerItemTypes.óNote) ==
-                    OBDELIXOlExplorerItemTypes.óNote ? "Note;" : "") +
-                    ((val & OBDELIXOlExplorerItemTypes.óPost) ==
-                    OBDELIXOlExplorerItemTypes.óPost ? "Post;" : "") +
-                    ((val & OBDELIXOlExplorerItemTypes.óDistributionList) ==
-                    OBDELIXOlExplorerItemTypes.óDistributionList ? "DistributionList;" : "");
+                string el = ((val & OBDELIXOlExplorerItemTypes.Mail) ==
+                    OBDELIXOlExplorerItemTypes.Mail ? "Mail;" : "") +
+                    ((val & OBDELIXOlExplorerItemTypes.Appointment) ==
+                    OBDELIXOlExplorerItemTypes.Appointment ? "Appointment;" : "") +
+                    ((val & OBDELIXOlExplorerItemTypes.Contact) ==
+                    OBDELIXOlExplorerItemTypes.Contact ? "Contact;" : "") +
+                    ((val & OBDELIXOlExplorerItemTypes.Task) ==
+                    OBDELIXOlExplorerItemTypes.Task ? "Task;" : "") +
+                    ((val & OBDELIXOlExplorerItemTypes.Journal) ==
+                    OBDELIXOlExplorerItemTypes.Journal ? "Journal;" : "") +
+                    ((val & OBDELIXOlExplorerItemTypes.Note) ==
+                    OBDELIXOlExplorerItemTypes.Note ? "Note;" : "") +
+                    ((val & OBDELIXOlExplorerItemTypes.Post) ==
+                    OBDELIXOlExplorerItemTypes.Post ? "Post;" : "") +
+                    ((val & OBDELIXOlExplorerItemTypes.DistributionList) ==
+                    OBDELIXOlExplorerItemTypes.DistributionList ? "DistributionList;" : "");
                 // Each flag name ends with a separator, and the last one is dropped. For example,
                 // Mail with Task gives "Mail;Task", and a value with none of these flags gives
                 // "Unknown".
@@ -666,14 +666,14 @@ namespace ObroVik.OL.Design
                 {
                     for (int i = 0; i < els.Length; i++)
                     {
-                        if (els[i].Trim() == "MAIL") types |= OBDELIXOlExplorerItemTypes.óMail;
-                        else if (els[i].Trim() == "APPOINTMENT") types |= OBDELIXOlExplorerItemTypes.óAppointment;
-                        else if (els[i].Trim() == "CONTACT") types |= OBDELIXOlExplorerItemTypes.óContact;
-                        else if (els[i].Trim() == "TASK") types |= OBDELIXOlExplorerItemTypes.óTask;
-                        else if (els[i].Trim() == "JOURNAL") types |= OBDELIXOlExplorerItemTypes.óJournal;
-                        else if (els[i].Trim() == "NOTE") types |= OBDELIXOlExplorerItemTypes.óNote;
-                        else if (els[i].Trim() == "POST") types |= OBDELIXOlExplorerItemTypes.óPost;
-                        else if (els[i].Trim() == "DISTRIBUTIONLIST") types |= OBDELIXOlExplorerItemTypes.óDistributionList;
+                        if (els[i].Trim() == "MAIL") types |= OBDELIXOlExplorerItemTypes.Mail;
+                        else if (els[i].Trim() == "APPOINTMENT") types |= OBDELIXOlExplorerItemTypes.Appointment;
+                        else if (els[i].Trim() == "CONTACT") types |= OBDELIXOlExplorerItemTypes.Contact;
+                        else if (els[i].Trim() == "TASK") types |= OBDELIXOlExplorerItemTypes.Task;
+                        else if (els[i].Trim() == "JOURNAL") types |= OBDELIXOlExplorerItemTypes.Journal;
+                        else if (els[i].Trim() == "NOTE") types |= OBDELIXOlExplorerItemTypes.Note;
+                        else if (els[i].Trim() == "POST") types |= OBDELIXOlExplorerItemTypes.Post;
+                        else if (els[i].Trim() == "DISTRIBUTIONLIST") types |= OBDELIXOlExplorerItemTypes.DistributionList;
                     }
                 }
                 return types;

@@ -28,21 +28,13 @@ namespace ObroVik.OL
         MeetingResponseNegative = 1 << 4, MeetingResponsePositive = 1 << 5, MeetingResponseTentative = 1 << 6,
         Contact = 1 << 7, Journal = 1 << 8, Mail = 1 << 9, Post = 1 << 10, Task = 1 << 11, TaskRequest = 1 << 12,
         TaskRequestUpdate = 1 << 13, TaskRequestAccept = 1 << 14, TaskRequestDecline = 1 << 15,
-        DistributionList = 1 << 16, Report = 1 << 17, Sharing = 1 << 18, Mobile = 1 << 19,
-        órecipient = Recipient, óappointment = Appointment, ómeetingRequest = MeetingRequest,
-        ómeetingCancellation = MeetingCancellation, ómeetingResponseNegative = MeetingResponseNegative,
-        ómeetingResponsePositive = MeetingResponsePositive, ómeetingResponseTentative = MeetingResponseTentative,
-        ócontact = Contact, ójournal = Journal, ómail = Mail, ópost = Post, ótask = Task, ótaskRequest = TaskRequest,
-        ótaskRequestUpdate = TaskRequestUpdate, ótaskRequestAccept = TaskRequestAccept, ótaskRequestDecline = TaskRequestDecline,
-        ódistributionList = DistributionList, óreport = Report, ósharing = Sharing, ómobile = Mobile
+        DistributionList = 1 << 16, Report = 1 << 17, Sharing = 1 << 18, Mobile = 1 << 19
     }
 
     [Flags]
     public enum OBDELIXOlInspectorAllowedDropRegions
     {
-        TopSubpane = 1, BottomSubpane = 2, LeftSubpane = 4, RightSubpane = 8, InspectorRegion = 16,
-        ótopSubpane = TopSubpane, óbottomSubpane = BottomSubpane, óleftSubpane = LeftSubpane,
-        órightSubpane = RightSubpane, óinspectorRegion = InspectorRegion
+        TopSubpane = 1, BottomSubpane = 2, LeftSubpane = 4, RightSubpane = 8, InspectorRegion = 16
     }
 
     [Flags]
@@ -51,20 +43,13 @@ namespace ObroVik.OL
         TopSubpane = 1 << 0, BottomSubpane = 1 << 1, RightSubpane = 1 << 2, LeftSubpane = 1 << 3,
         BottomOutlookBar = 1 << 4, BottomNavigationPane = 1 << 5, BottomTodoBar = 1 << 6, TopReadingPane = 1 << 7,
         BottomReadingPane = 1 << 8, LeftReadingPane = 1 << 9, RightReadingPane = 1 << 10, ReadingPane = 1 << 11,
-        FolderView = 1 << 12, DockTop = 1 << 13, DockBottom = 1 << 14, DockRight = 1 << 15, DockLeft = 1 << 16,
-        ótopSubpane = TopSubpane, óbottomSubpane = BottomSubpane, órightSubpane = RightSubpane,
-        óleftSubpane = LeftSubpane, óbottomOutlookBar = BottomOutlookBar, óbottomNavigationPane = BottomNavigationPane,
-        óbottomTodoBar = BottomTodoBar, ótopReadingPane = TopReadingPane, óbottomReadingPane = BottomReadingPane,
-        óleftReadingPane = LeftReadingPane, órightReadingPane = RightReadingPane, óreadingPane = ReadingPane,
-        ófolderView = FolderView, ódockTop = DockTop, ódockBottom = DockBottom, ódockRight = DockRight, ódockLeft = DockLeft
+        FolderView = 1 << 12, DockTop = 1 << 13, DockBottom = 1 << 14, DockRight = 1 << 15, DockLeft = 1 << 16
     }
 
     [Flags]
     public enum OBDELIXOlExplorerItemTypes
     {
-        Mail = 1, Appointment = 2, Contact = 4, Task = 8, Journal = 16, Note = 32, Post = 64, DistributionList = 128,
-        óMail = Mail, óAppointment = Appointment, óContact = Contact, óTask = Task, óJournal = Journal,
-        óNote = Note, óPost = Post, óDistributionList = DistributionList
+        Mail = 1, Appointment = 2, Contact = 4, Task = 8, Journal = 16, Note = 32, Post = 64, DistributionList = 128
     }
 
     /// <summary>
