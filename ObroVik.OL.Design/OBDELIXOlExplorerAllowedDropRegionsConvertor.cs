@@ -77,47 +77,46 @@ namespace ObroVik.OL.Design
             {
                 OBDELIXOlExplorerAllowedDropRegions explorerRegions = new OBDELIXOlExplorerAllowedDropRegions();
                 
-                string SValue = (string)value;
-                string[] SubStringArray = SValue.Split(';');
-                if (SubStringArray.Length > 0)
+                string[] pieces = ((string)value).Split(';');
+                if (pieces.Length > 0)
                 {
-                    for (int i = 0; i < SubStringArray.Length; i++)
+                    for (int i = 0; i < pieces.Length; i++)
                     {
                         // The first matching name wins for each piece. The pieces are trimmed, so
                         // "DockTop; DockLeft" parses the same as "DockTop;DockLeft".
-                        if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "BottomNavigationPane".ToUpper(CultureInfo.InvariantCulture)))
+                        if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "BottomNavigationPane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.BottomNavigationPane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "BottomOutlookBar".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "BottomOutlookBar".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.BottomOutlookBar;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "BottomReadingPane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "BottomReadingPane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.BottomReadingPane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "BottomSubpane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "BottomSubpane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.BottomSubpane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "BottomTodoBar".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "BottomTodoBar".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.BottomTodoBar;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "FolderView".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "FolderView".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.FolderView;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "LeftReadingPane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "LeftReadingPane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.LeftReadingPane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "LeftSubpane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "LeftSubpane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.LeftSubpane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "ReadingPane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "ReadingPane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.ReadingPane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "RightReadingPane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "RightReadingPane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.RightReadingPane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "RightSubpane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "RightSubpane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.RightSubpane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "TopReadingPane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "TopReadingPane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.TopReadingPane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "TopSubpane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "TopSubpane".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.TopSubpane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "DockTop".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "DockTop".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.DockTop;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "DockBottom".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "DockBottom".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.DockBottom;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "DockRight".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "DockRight".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.DockRight;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "DockLeft".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "DockLeft".ToUpper(CultureInfo.InvariantCulture)))
                             explorerRegions = explorerRegions | OBDELIXOlExplorerAllowedDropRegions.DockLeft;
                     }
                 }

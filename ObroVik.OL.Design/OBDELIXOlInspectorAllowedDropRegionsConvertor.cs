@@ -67,23 +67,22 @@ namespace ObroVik.OL.Design
             {
                 OBDELIXOlInspectorAllowedDropRegions inspectorRegions = new OBDELIXOlInspectorAllowedDropRegions();
 
-                string SValue = (string)value;
-                string[] SubStringArray = SValue.Split(';');
-                if (SubStringArray.Length > 0)
+                string[] pieces = ((string)value).Split(';');
+                if (pieces.Length > 0)
                 {
-                    for (int i = 0; i < SubStringArray.Length; i++)
+                    for (int i = 0; i < pieces.Length; i++)
                     {
                         // Each piece is trimmed and compared against the upper-case name;
                         // Globals.CompareOBDELIXStrings decides how case is handled.
-                        if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "BottomSubpane".ToUpper(CultureInfo.InvariantCulture)))
+                        if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "BottomSubpane".ToUpper(CultureInfo.InvariantCulture)))
                             inspectorRegions = inspectorRegions | OBDELIXOlInspectorAllowedDropRegions.BottomSubpane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "InspectorRegion".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "InspectorRegion".ToUpper(CultureInfo.InvariantCulture)))
                             inspectorRegions = inspectorRegions | OBDELIXOlInspectorAllowedDropRegions.InspectorRegion;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "LeftSubpane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "LeftSubpane".ToUpper(CultureInfo.InvariantCulture)))
                             inspectorRegions = inspectorRegions | OBDELIXOlInspectorAllowedDropRegions.LeftSubpane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "RightSubpane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "RightSubpane".ToUpper(CultureInfo.InvariantCulture)))
                             inspectorRegions = inspectorRegions | OBDELIXOlInspectorAllowedDropRegions.RightSubpane;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "TopSubpane".ToUpper(CultureInfo.InvariantCulture)))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "TopSubpane".ToUpper(CultureInfo.InvariantCulture)))
                             inspectorRegions = inspectorRegions | OBDELIXOlInspectorAllowedDropRegions.TopSubpane;
                     }
                 }

@@ -81,53 +81,52 @@ namespace ObroVik.OL.Design
             {
                 OBDELIXOlInspectorItemTypes inspectorItems = new OBDELIXOlInspectorItemTypes();
                 
-                string SValue = (string)value;
-                string[] SubStringArray = SValue.Split(';');
-                if (SubStringArray.Length > 0)
+                string[] pieces = ((string)value).Split(';');
+                if (pieces.Length > 0)
                 {
-                    for (int i = 0; i < SubStringArray.Length; i++)
+                    for (int i = 0; i < pieces.Length; i++)
                     {
                         // These literals must stay the upper-case forms of the names written by
                         // ConvertTo, or the value will not survive a round trip.
-                        if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(),"RECIPIENT"))
+                        if (Globals.CompareOBDELIXStrings(pieces[i].Trim(),"RECIPIENT"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Recipient;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "APPOINTMENT"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "APPOINTMENT"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Appointment;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "MEETINGREQUEST"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "MEETINGREQUEST"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.MeetingRequest;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "MEETINGCANCELLATION"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "MEETINGCANCELLATION"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.MeetingCancellation;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "MEETINGRESPONSENEGATIVE"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "MEETINGRESPONSENEGATIVE"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.MeetingResponseNegative;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "MEETINGRESPONSEPOSITIVE"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "MEETINGRESPONSEPOSITIVE"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.MeetingResponsePositive;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "MEETINGRESPONSETENTATIVE"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "MEETINGRESPONSETENTATIVE"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.MeetingResponseTentative;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "CONTACT"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "CONTACT"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Contact;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "JOURNAL"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "JOURNAL"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Journal;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "MAIL"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "MAIL"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Mail;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "POST"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "POST"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Post;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "TASK"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "TASK"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Task;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "TASKREQUEST"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "TASKREQUEST"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.TaskRequest;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "TASKREQUESTUPDATE"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "TASKREQUESTUPDATE"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.TaskRequestUpdate;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "TASKREQUESTACCEPT"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "TASKREQUESTACCEPT"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.TaskRequestAccept;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "TASKREQUESTDECLINE"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "TASKREQUESTDECLINE"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.TaskRequestDecline;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "DISTRIBUTIONLIST"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "DISTRIBUTIONLIST"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.DistributionList;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "REPORT"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "REPORT"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Report;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "SHARING"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "SHARING"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Sharing;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "MOBILE"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "MOBILE"))
                             inspectorItems = inspectorItems | OBDELIXOlInspectorItemTypes.Mobile;
                     }
                 }

@@ -55,17 +55,16 @@ namespace ObroVik.OL.Design
             {
                 OBDELIXOlInspectorMode inspectorMode = new OBDELIXOlInspectorMode();
                 
-                string SValue = (string)value;
-                string[] SubStringArray = SValue.Split(';');
-                if (SubStringArray.Length > 0)
+                string[] pieces = ((string)value).Split(';');
+                if (pieces.Length > 0)
                 {
-                    for (int i = 0; i < SubStringArray.Length; i++)
+                    for (int i = 0; i < pieces.Length; i++)
                     {
                         // Each trimmed piece is compared with an upper-case literal; pieces
                         // matching neither mode are skipped.
-                        if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(),"READ"))
+                        if (Globals.CompareOBDELIXStrings(pieces[i].Trim(),"READ"))
                             inspectorMode = inspectorMode | OBDELIXOlInspectorMode.Read;
-                        else if (Globals.CompareOBDELIXStrings(SubStringArray[i].Trim(), "COMPOSE"))
+                        else if (Globals.CompareOBDELIXStrings(pieces[i].Trim(), "COMPOSE"))
                             inspectorMode = inspectorMode | OBDELIXOlInspectorMode.Compose;
                     }
                 }
