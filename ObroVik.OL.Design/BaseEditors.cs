@@ -441,7 +441,7 @@ namespace ObroVik.OL.Design
             ProjectItem item = this.GetService(typeof(ProjectItem)) as ProjectItem;
             if (item != null)
             {
-                GetWindowRect(((_DTE)item.DTE).MainWindow.HWnd, out rect);
+                GetWindowRect(item.DTE.MainWindow.HWnd, out rect);
             }
             return rect;
         }
@@ -500,14 +500,14 @@ namespace ObroVik.OL.Design
                 // restored if the stored position turns out to be outside the main window.
                 Int32 top = form.Top;
                 Int32 left = form.Left;
-                Int32 height = form.Size.Width;
-                Int32 width = form.Size.Height;
+                Int32 width = form.Size.Width;
+                Int32 height = form.Size.Height;
                 DesignStorage.LoadFormSetings(form);
                 // If the stored settings place the form outside, CheckSecondMonitor has already
                 // deleted them, and the bounds captured above are put back.
                 if (!this.CheckSecondMonitor(form))
                 {
-                    form.Size = new Size(height, width);
+                    form.Size = new Size(width, height);
                     form.Top = top;
                     form.Left = left;
                 }
@@ -529,8 +529,7 @@ namespace ObroVik.OL.Design
                 frm.Load += new EventHandler(this.FormLoad);
                 frm.VisibleChanged += new EventHandler(this.VisibleChanged);
             }
-            Type tp = typeof(OBDELIXOlFormsCollection);
-            frm.Text = tp.Name + " Editor";
+            frm.Text = typeof(OBDELIXOlFormsCollection).Name + " Editor";
             // Controls are matched by the names the base collection form gives them, and any name
             // not listed is left untouched.
             foreach (Control control in frm.Controls)

@@ -38,7 +38,6 @@ namespace ObroVik.OL.Design {
 		/// <param name="component">The IComponent to associate the designer with.</param>
 		public override void Initialize(IComponent component) {
 			base.Initialize(component);
-			IDesignerHost host = this.GetService(typeof(IDesignerHost)) as IDesignerHost;
 			this.form = component as OBDELIXOlForm;
 		}
 
@@ -126,7 +125,7 @@ namespace ObroVik.OL.Design {
 			ADXXFormsItemDesigner.GetDTE(out dteObject);
 			if(dteObject != null) {
 				// The DTE version string, such as "10.0", selects which help viewer is launched.
-				OBDELIXOlFormDesigner.ShowHelp(((DTE)(dteObject as DTE)).Version);
+				OBDELIXOlFormDesigner.ShowHelp(((DTE)dteObject).Version);
 			}
 		}
 
