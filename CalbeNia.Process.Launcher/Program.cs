@@ -1,4 +1,5 @@
 using CalbeNia.Process.Common.Information;
+using CalbeNia.Process.Common.ProcessManagementReference;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -33,7 +34,7 @@ namespace CalbeNia.Process.Launcher
             processWatcher.Start();
 
             ProcessManagementInformation.Initialize(args[0], args[1]);
-            CalbeNia.Process.Common.ProcessManagementReference.ProcessManagementStartupContext context = ProcessManagementInformation.StartupContext;
+            ProcessManagementStartupContext context = ProcessManagementInformation.StartupContext;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
             var assemblyFilePath = context.AssemblyName;
