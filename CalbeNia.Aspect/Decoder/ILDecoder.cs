@@ -48,7 +48,7 @@ namespace CalbeNia.Aspect.Decoder
                 throw new Exception("Premature End of file");
             }
             byte[] result = new byte[count];
-            System.Array.Copy(body, offset, result, 0, count);
+            Array.Copy(body, offset, result, 0, count);
             offset += count;
             return result;
         }
@@ -109,7 +109,7 @@ namespace CalbeNia.Aspect.Decoder
                     {
                         // Relative to the start of the next instruction: a target of 5 on a branch
                         // ending at byte 0x10 means byte 0x15.
-                        var bytes = GetLeBytes(4); // signed long
+                        var bytes = GetLeBytes(4); // signed int
                         return new ILOperandValueBranchTarget(BitConverter.ToInt32(bytes, 0));
                     }
                 case OperandType.InlineField:
@@ -185,8 +185,8 @@ namespace CalbeNia.Aspect.Decoder
                     {
                         // A signed byte, so short branches reach from -128 to 127 bytes past the
                         // next instruction.
-                        var num1 = (sbyte)GetByte(); // signed byte
-                        return new ILOperandValueBranchTarget(num1);
+                        var target = (sbyte)GetByte(); // signed byte
+                        return new ILOperandValueBranchTarget(target);
                     }
                 case OperandType.ShortInlineI:
                     {

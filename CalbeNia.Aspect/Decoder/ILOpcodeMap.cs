@@ -14,7 +14,7 @@ namespace CalbeNia.Aspect.Decoder
 
         private class Map
         {
-            internal static readonly ILOpcodeMap.Map instance = new ILOpcodeMap.Map();
+            internal static readonly Map instance = new Map();
 
             private OpCode[] baseMap = new OpCode[0x100];
             private OpCode[] fePrefixMap = new OpCode[0x100];

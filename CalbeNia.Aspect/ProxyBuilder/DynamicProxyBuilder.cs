@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Reflection.Emit;
-using CalbeNia.Aspect;
 
 namespace CalbeNia.Aspect.ProxyBuilder
 {

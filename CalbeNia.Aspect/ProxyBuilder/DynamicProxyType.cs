@@ -1,5 +1,4 @@
 using System;
-using CalbeNia.Aspect;
 
 namespace CalbeNia.Aspect.ProxyBuilder
 {
