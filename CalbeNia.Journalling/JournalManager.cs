@@ -10,12 +10,12 @@ namespace CalbeNia.Journalling
     {
         private List<IJournalSource> sources = new List<IJournalSource>();
         private IJournalProvider provider;
-        private JournalRecordDescriptor statusRecordDesriptor;
+        private JournalRecordDescriptor statusRecordDescriptor;
 
         public JournalRecordDescriptor StatusRecordDescriptor
         {
-            get { return this.statusRecordDesriptor; }
-            set { this.statusRecordDesriptor = value; }
+            get { return this.statusRecordDescriptor; }
+            set { this.statusRecordDescriptor = value; }
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace CalbeNia.Journalling
         /// </summary>
         public void Initialize()
         {
-            this.provider.Initialize(this.statusRecordDesriptor);
+            this.provider.Initialize(this.statusRecordDescriptor);
         }
 
         /// <summary>

@@ -62,15 +62,14 @@ namespace CalbeNia.Journalling.Binding
         {
             // Only public properties are scanned, in the order reflection returns them; that order
             // becomes the column order and the tuple index of each property.
-            var parameters = type.GetProperties();
-            foreach (var p in parameters)
+            var properties = type.GetProperties();
+            foreach (var p in properties)
             {
                 // Inherited attributes count too, so a property marked on a base declaration is
                 // still bound.
                 var attribs = p.GetCustomAttributes(typeof(JournalRecordBindedAttribute), true);
                 for (int i = 0; i < attribs.Length; i++)
                 {
-                    var attrib = (JournalRecordBindedAttribute)attribs[i];
                     // A property is added once, whatever the attribute count; the break stops
                     // after the first match. Calling this twice for the same type adds every
                     // property twice.
@@ -136,8 +135,8 @@ namespace CalbeNia.Journalling.Binding
                     columns.Add(JournalRecordColumnDescriptor.Build(p.Property.Name, JournalRecordColumnType.Integer));
                     // DateTime is kept as its Ticks count, so Kind is not stored; a null column
                     // reads as 0 ticks, which is DateTime.MinValue.
-                    p.ReadJournalRecordValue = x => new DateTime(x.NextInteger()); ;
-                    p.WriteJournalRecordValue = x => (long)((DateTime)x).Ticks;
+                    p.ReadJournalRecordValue = x => new DateTime(x.NextInteger());
+                    p.WriteJournalRecordValue = x => ((DateTime)x).Ticks;
                 }
                 else
                     throw new ArgumentException("Unsupported journal type request for bindable property: "
