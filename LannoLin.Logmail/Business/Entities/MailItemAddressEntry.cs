@@ -33,7 +33,7 @@ namespace LannoLin.Logmail.Business.Entities
         /// Gives each entry the associate whose e-mail is its address, ignoring case; entries
         /// without one keep none.
         /// </summary>
-        public static void LinkWitContactPersons(IList<MailItemAddressEntry> entries, IList<Associate> contacts)
+        public static void LinkWithContactPersons(IList<MailItemAddressEntry> entries, IList<Associate> contacts)
         {
             if (entries == null)
                 return;

@@ -350,14 +350,14 @@ namespace LannoLin.Logmail.Presentation.Forms
 
                 // A null result from the service is treated as an empty list here, but
                 // checkDuplicates below still receives the original value.
-                foreach (Associate ass in contacts ?? new List<Associate>())
+                foreach (Associate contact in contacts ?? new List<Associate>())
                 {
-                    Logger.Log(LoggingLevel.Debug, "Retrieved Galbemex Business contact: " + ass.EMail + " (Id: " + ass.SoId + ")");
+                    Logger.Log(LoggingLevel.Debug, "Retrieved Galbemex Business contact: " + contact.EMail + " (Id: " + contact.SoId + ")");
                 }
 
                 // Contacts must be linked to the address entries before MailAddresses is assigned,
                 // because that setter reads ContactPerson on each entry.
-                MailItemAddressEntry.LinkWitContactPersons(this.initialEmailAddresses, contacts);
+                MailItemAddressEntry.LinkWithContactPersons(this.initialEmailAddresses, contacts);
                 this.MailAddresses = this.initialEmailAddresses;
 
                 // Runs after MailAddresses is set because it compares against CreatedByAssociate
@@ -472,15 +472,15 @@ namespace LannoLin.Logmail.Presentation.Forms
             this.setStartupAssociates();
         }
 
-        private void checkDuplicates(List<Associate> contacts, Associate CreatedByAssociate, Associate LoadedExternal)
+        private void checkDuplicates(List<Associate> contacts, Associate createdByAssociate, Associate loadedExternal)
         {
             string text = "";
             // A duplicate is another returned associate with the same e-mail but a different SoId;
             // both checks add to one message so a single warning is shown.
-            if (CreatedByAssociate != null && contacts.Where(x => x.EMail == CreatedByAssociate.EMail && x.SoId != CreatedByAssociate.SoId).Count() > 0)
-                text += "Multiple associates found with mail address '" + CreatedByAssociate.EMail + "'.";
-            if (LoadedExternal != null && contacts.Where(x => x.EMail == LoadedExternal.EMail && x.SoId != LoadedExternal.SoId).Count() > 0)
-                text += "\nMultiple associates found with mail address '" + LoadedExternal.EMail + "'.";
+            if (createdByAssociate != null && contacts.Where(x => x.EMail == createdByAssociate.EMail && x.SoId != createdByAssociate.SoId).Count() > 0)
+                text += "Multiple associates found with mail address '" + createdByAssociate.EMail + "'.";
+            if (loadedExternal != null && contacts.Where(x => x.EMail == loadedExternal.EMail && x.SoId != loadedExternal.SoId).Count() > 0)
+                text += "\nMultiple associates found with mail address '" + loadedExternal.EMail + "'.";
 
             if (!String.IsNullOrEmpty(text))
             {
