@@ -32,12 +32,12 @@ namespace LannoLin.Logmail.Logging
         /// log path per process.
         /// </summary>
         private static string logfileSuffix = "";
-        private static string forcedLogfileName = "";
+        private static string forcedLogDirectory = "";
         public static string LogFileName
         {
             // Without a directory the file sits next to the host executable. A suffix of "_a"
             // gives "logfile_a.txt".
-            get { return string.IsNullOrEmpty(forcedLogfileName) ? Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), "logfile" + logfileSuffix + ".txt") : Path.Combine(forcedLogfileName, "logfile" + logfileSuffix + ".txt"); }
+            get { return string.IsNullOrEmpty(forcedLogDirectory) ? Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), "logfile" + logfileSuffix + ".txt") : Path.Combine(forcedLogDirectory, "logfile" + logfileSuffix + ".txt"); }
         }
         public static string LogFileSuffix
         {
@@ -50,7 +50,7 @@ namespace LannoLin.Logmail.Logging
         /// </summary>
         public void SetDirectory(string path)
         {
-            forcedLogfileName = path;
+            forcedLogDirectory = path;
 
             //force regeneration of log file
             if (logfile != null)

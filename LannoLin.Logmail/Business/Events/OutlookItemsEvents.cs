@@ -4,11 +4,11 @@ namespace LannoLin.Logmail.Business.Events
 
     public class OutlookItemsEvents : OBDELIXOutlookItemsEvents
     {
-        private Logmail.Addin.AddinModule implementedMod;
+        private Logmail.Addin.AddinModule addinModule;
 
-        public OutlookItemsEvents(OBDELIXAddinModule module, Logmail.Addin.AddinModule implementedMod) : base(module)
+        public OutlookItemsEvents(OBDELIXAddinModule module, Logmail.Addin.AddinModule addinModule) : base(module)
         {
-            this.implementedMod = implementedMod;
+            this.addinModule = addinModule;
         }
 
         /// <summary>
@@ -17,7 +17,7 @@ namespace LannoLin.Logmail.Business.Events
         /// </summary>
         public override void ProcessItemAdd(object item)
         {
-            implementedMod.sentFolderAdd(item);
+            addinModule.sentFolderAdd(item);
         }
 
         public override void ProcessItemChange(object item)

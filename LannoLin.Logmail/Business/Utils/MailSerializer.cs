@@ -37,8 +37,8 @@ namespace LannoLin.Logmail.Business.Utils
                     // extension.
                     storageLocation = FileUtils.PrepareFileName(storageLocation);
                     item.SaveAs(storageLocation, asHtml ? Outlook.OlSaveAsType.olHTML : Outlook.OlSaveAsType.olMSG);
-                    MailItemToGalbemex mili = new MailItemToGalbemex(item.Subject, storageLocation);
-                    itemsToGalbemex.Add(mili);
+                    MailItemToGalbemex storedMail = new MailItemToGalbemex(item.Subject, storageLocation);
+                    itemsToGalbemex.Add(storedMail);
 
                     //Store attachments, if requested and possible
                     try
@@ -64,7 +64,7 @@ namespace LannoLin.Logmail.Business.Utils
                                     attachmentStorageLocation = FileUtils.PrepareFileName(attachmentStorageLocation);
                                     Directory.CreateDirectory(Path.GetDirectoryName(attachmentStorageLocation));
                                     attachment.SaveAsFile(attachmentStorageLocation);
-                                    mili.Childs.Add(new MailItemToGalbemex(item.Subject, attachmentStorageLocation));
+                                    storedMail.Childs.Add(new MailItemToGalbemex(item.Subject, attachmentStorageLocation));
                                 }
                             }
                         }
